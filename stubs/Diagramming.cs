@@ -28,6 +28,7 @@ namespace MindFusion.Diagramming.Silverlight
         public event EventHandler<NodeEventArgs> NodeCreated;
         public event EventHandler<DiagramEventArgs> Clicked;
         public event EventHandler<NodeEventArgs> NodeClicked;
+#pragma warning disable CS0067 // no node here has an expand button to click
         public event EventHandler<NodeEventArgs> ExpandButtonClicked;
 
         // A press and release at one point clicks; a left drag from empty ground draws a node.
