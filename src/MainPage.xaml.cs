@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using MindFusion.Diagramming.Silverlight;
 using System.Windows;
-using System.Threading;
+using System.Windows.Threading;
 namespace ApiTesterSL4
 {
     public partial class MainPage : UserControl
@@ -164,13 +164,16 @@ namespace ApiTesterSL4
 
         private void OnProgress(object sender, RoutedEventArgs e)
         {
-            // Sleep blocks the UI thread, so the wait cursor may not render before it is reset.
-            // The page stays frozen for three seconds.
+            // A timer resets the cursor after three seconds, so the page keeps answering meanwhile.
             this.Cursor = Cursors.Wait;
 
-            Thread.Sleep(3000);
-
-            this.Cursor = Cursors.Arrow;
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(3) };
+            timer.Tick += (s, args) =>
+            {
+                timer.Stop();
+                this.Cursor = Cursors.Arrow;
+            };
+            timer.Start();
         }
 
         private void OnNodeCreated(object sender, NodeEventArgs e)

@@ -86,8 +86,9 @@ namespace System.Windows
                 catch (Exception e) when (app.Handle(e))
                 {
                 }
-                Deployment.Current.Dispatcher.RunQueue();
+                Deployment.Current.Dispatcher.RunQueue(false);
             }
+            Deployment.Current.Dispatcher.RunQueue(true);
             app.End();
         }
     }
@@ -243,10 +244,43 @@ namespace System.Windows.Threading
 
         public void BeginInvoke(Action a) => queue.Enqueue(a);
 
-        internal void RunQueue()
+        internal readonly List<DispatcherTimer> timers = new List<DispatcherTimer>();
+
+        // Runs what is queued and the timers that are due; with wait, until no timer runs.
+        internal void RunQueue(bool wait)
         {
-            while (queue.Count > 0)
-                queue.Dequeue()();
+            for (;;)
+            {
+                while (queue.Count > 0)
+                    queue.Dequeue()();
+                DispatcherTimer next = timers.OrderBy(t => t.due).FirstOrDefault();
+                if (next == null || !wait && next.due > DateTime.UtcNow)
+                    return;
+                System.Threading.Thread.Sleep(next.due > DateTime.UtcNow ? next.due - DateTime.UtcNow : TimeSpan.Zero);
+                next.Fire();
+            }
+        }
+    }
+
+    public class DispatcherTimer
+    {
+        internal DateTime due;
+        public TimeSpan Interval { get; set; }
+        public event EventHandler Tick;
+
+        public void Start()
+        {
+            Stop();
+            due = DateTime.UtcNow + Interval;
+            Deployment.Current.Dispatcher.timers.Add(this);
+        }
+
+        public void Stop() => Deployment.Current.Dispatcher.timers.Remove(this);
+
+        internal void Fire()
+        {
+            due += Interval;
+            Tick?.Invoke(this, EventArgs.Empty);
         }
     }
 }

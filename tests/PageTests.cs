@@ -44,11 +44,14 @@ public class PageTests
     }
 
     [Fact]
-    public void ProgressWaitsAndLeavesArrowCursor()
+    public void ProgressShowsWaitCursorWhileThePageAnswers()
     {
         var app = new App();
+        Cursor atClick = null;
+        app.Startup += (s, e) => DiagramOf(app).Clicked += (s2, e2) => atClick = ((MainPage)app.RootVisual).Cursor;
         var watch = Stopwatch.StartNew();
-        Run(app, "left btnProgress");
+        Run(app, "left btnProgress", "left diagram 5 5");
+        Assert.Same(Cursors.Wait, atClick);
         Assert.True(watch.ElapsedMilliseconds >= 3000);
         Assert.Same(Cursors.Arrow, ((MainPage)app.RootVisual).Cursor);
     }
